@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+using UnityEngine;
+
+public class LoadChapter : MonoBehaviour {
+
+	
+    public void LoadCh1(){
+    }
+}

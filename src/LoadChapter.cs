@@ -5,5 +5,6 @@ public class LoadChapter : MonoBehaviour {
 
 	
     public void LoadCh1(){
+        SceneManager.LoadScene("Chapter1");
     }
 }

@@ -63,6 +63,8 @@ public class LevelLink : MonoBehaviour {
         Debug.Log(loadedLevelData);
         // Levels are 1-based, so level n is index n-1. The whole array is written back each time.
         int index = level - 1;
+        // Read the save as it stands on disk, so a reset since Awake is not written over.
+        loadedLevelData = ES2.LoadArray<int>("LevelData");
         //update the data
         loadedLevelData[index] = stars;
         //save it back

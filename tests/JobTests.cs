@@ -97,6 +97,18 @@ public class JobTests : IDisposable
     }
 
     [Fact]
+    public void ResetProgressLastsAfterTheNextLevelIsPlayed()
+    {
+        Start(Progress(3, 3, 3, 2, 0));
+        Do("click LoadSettings", "click DeleteLevelData", "click GoToMenu");
+        Assert.Equal(Progress(0), Save);
+        Do(ToLevel1);
+        Do("click CollectStar", "touch PinkJelly BlueJelly", "key Escape", "click LoadSelectChapter", "click LoadCh1");
+        Assert.Equal(Progress(1, 0), Save);
+        Assert.Equal(new[] { "oneStar", "noStar", "locked" }, Sprites(1, 2, 3));
+    }
+
+    [Fact]
     public void CreditsOpensTheLinkItIsGivenAndGoesHome()
     {
         Start();

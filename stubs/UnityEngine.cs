@@ -112,7 +112,7 @@ public static class Engine
         Time.time += Time.deltaTime;
         foreach (var behaviour in objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList())
         {
-            if (!behaviour.started) Send(behaviour, "Start");
+            if (!behaviour.started) Begin(behaviour);
             Send(behaviour, "Update");
         }
         foreach (var routine in routines.Where(r => r.owner.destroyed || Time.time >= r.resumeAt).ToList())
@@ -140,7 +140,13 @@ public static class Engine
         scenes[scene]();
         var fresh = objects.Skip(first).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
         fresh.ForEach(b => Send(b, "Awake"));
-        fresh.Where(b => b.gameObject.activeSelf).ToList().ForEach(b => Send(b, "Start"));
+        fresh.Where(b => b.gameObject.activeSelf).ToList().ForEach(Begin);
+    }
+
+    static void Begin(MonoBehaviour behaviour)
+    {
+        behaviour.started = true;
+        Send(behaviour, "Start");
     }
 
     static void Kill(GameObject go)
@@ -155,7 +161,6 @@ public static class Engine
     // A script's exception is printed and the game goes on, as in Unity.
     internal static void Send(MonoBehaviour behaviour, string method, params object[] args)
     {
-        if (method == "Start") behaviour.started = true;
         try
         {
             behaviour.GetType().GetMethod(method, Any)?.Invoke(behaviour, args);

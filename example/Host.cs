@@ -63,9 +63,9 @@ public static class Host
     // A button press: the public method of that name on a script of the loaded scenes, with the words after it.
     static void Click(string[] words)
     {
-        var script = Engine.objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).FirstOrDefault(b => b.GetType().GetMethod(words[1]) != null)
-            ?? throw new ArgumentException("no script has " + words[1]);
-        var method = script.GetType().GetMethod(words[1]);
+        var (script, method) = Engine.objects.SelectMany(o => o.GetComponents<MonoBehaviour>())
+            .Select(b => (b, b.GetType().GetMethod(words[1]))).FirstOrDefault(pair => pair.Item2 != null);
+        if (method == null) throw new ArgumentException("no script has " + words[1]);
         method.Invoke(script, method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
     }
 

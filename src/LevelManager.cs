@@ -33,10 +33,13 @@ public class LevelManager : MonoBehaviour {
     {
         // Set before the scene loads, so LevelComplete can display it.
         LevelLink.instance.StarsCollected = starCount;
-        // This replaces the stored count with this run's count.
-        LevelLink.instance.SaveLevelData(LevelName, starCount);
+        // Only a better run replaces the stored count, so a replay keeps the best.
+        if(starCount > LevelLink.instance.GetLevelData(LevelName)){
+            LevelLink.instance.SaveLevelData(LevelName, starCount);
+        }
 
-        int nextLevelStars = LevelLink.instance.GetLevelData(LevelName + 1);
+        // The final level has no next level to open.
+        int nextLevelStars = LevelName < LevelLink.instance.levelData.Length ? LevelLink.instance.GetLevelData(LevelName + 1) : 0;
 
         // Only a locked next level (9) is opened at 0 stars. Existing scores are kept.
         if(nextLevelStars == 9){

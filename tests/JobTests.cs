@@ -233,12 +233,15 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void CompletingALevelReplacesItsStarsAndKeepsTheNextLevelsScore()
+    public void CompletingALevelKeepsItsBestStarsAndTheNextLevelsScoreAndTheFinalLevelCompletes()
     {
         Start(Progress(3, 2));
         Do(ToLevel1);
         Do("click CollectStar", "touch PinkJelly BlueJelly");
-        Assert.Equal(Progress(1, 2), Save);
+        Assert.Equal(Progress(3, 2), Save);
+        ES2.Save(Enumerable.Repeat(0, 32).ToArray(), "LevelData");
+        Do("key Escape", "click LoadSelectChapter", "click LoadScene Chapter2", "click LoadLevel Level32", "click CollectStar", "touch PinkJelly BlueJelly");
+        Assert.Equal(("LevelComplete", 1), (Scene, Save[31]));
     }
 
     [Fact]

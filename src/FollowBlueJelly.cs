@@ -26,8 +26,7 @@ public class FollowBlueJelly : MonoBehaviour {
         // The camera only follows while the target is above y = 0.
         if (target.position.y > 0)
         {
-            float dest;
-            dest = target.position.y + yOffset;
+            float dest = target.position.y + yOffset;
 
             // X is fixed at 0 and z at -10. Y is clamped to 0..cameraFollowLimit, so target y 7
             // with offset 2 gives 9, clamped to 8.

@@ -72,7 +72,7 @@ public class LevelLink : MonoBehaviour {
     }
 
     public int GetLevelData(int level){
-        int index = (level - 1);
+        int index = level - 1;
         // This reads from disk on every call, not from the cached loadedLevelData.
         int[] loadedLevelData = ES2.LoadArray<int>("LevelData");
         return loadedLevelData[index];
